@@ -17,7 +17,12 @@ public static class Program
         {
             return playBoss(Console.WriteLine) ? 0 : 1;
         }
-        Console.WriteLine("usage: dotnet run --project example -- boss");
+        if (mode == "fixed")
+        {
+            playFixed(args.Length > 1 && args[1] == "self", Console.WriteLine);
+            return 0;
+        }
+        Console.WriteLine("usage: dotnet run --project example -- boss | fixed [self]");
         return 2;
     }
 
@@ -39,6 +44,21 @@ public static class Program
             }
         }
         return false;
+    }
+
+    /// <summary>
+    /// The fixed boss, with the car in the middle lane, for 20 seconds.
+    /// </summary>
+    public static void playFixed(bool selfSpline, Action<string> print)
+    {
+        Scenes.fixedBoss(selfSpline);
+        Report report = new Report(print);
+        report.trackBoss = true;
+        for (int i = 0; i < 1000; i++)
+        {
+            Engine.Step();
+            report.frame();
+        }
     }
 
     public static int lane(Transform trans)
@@ -80,6 +100,7 @@ public class Report
     Dictionary<object, string> seen = new Dictionary<object, string>();
     List<Boss1Bullet> shots = new List<Boss1Bullet>();
     Boss1 boss;
+    public bool trackBoss;
 
     public Report(Action<string> print)
     {
@@ -117,6 +138,7 @@ public class Report
             Animation anim = found.trans.Find("Body").GetComponent<Animation>();
             show("appear", anim.IsPlaying("Appear") ? "Appear" : null, string.Format("boss {0:F1} ahead of the car, Appear clip", Program.ahead(found.trans)));
             show("die", anim.IsPlaying("Die") ? string.Format("Die clip at speed {0}", anim["Die"].speed) : null);
+            show("track", trackBoss ? ((int)Time.time).ToString() : null, string.Format("boss at {0}, {1:F1} ahead", found.trans.position, Program.ahead(found.trans)));
             show("blood", string.Format("boss blood {0}, HP bar {1:F3}", found.getBlood(), UIGameForm.Instance.bossHpPer));
             Transform dieBomb = found.trans.Find("DieBomb");
             int dieBombs = Enumerable.Range(0, dieBomb.childCount).Count(i => dieBomb.GetChild(i).gameObject.activeSelf);

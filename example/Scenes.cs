@@ -153,4 +153,31 @@ public static class Scenes
         second.gameObject.SetActive(true);
         return car(first);
     }
+
+    /// <summary>
+    /// The fixed boss: two linked tiles, the second bending right; a FixedBoss1Appear trigger,
+    /// then a Boss1Bullet trigger in the middle lane and bomb triggers in the side lanes. With
+    /// selfSpline the boss rides a path of its own beside the track.
+    /// </summary>
+    public static PlayerCar fixedBoss(bool selfSpline)
+    {
+        Engine.Clear();
+        prefabs();
+        Scene first = tile("Tile1", new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 300f));
+        Scene second = tile("Tile2", new Vector3(0f, 0f, 300f), new Vector3(0f, 0f, 350f), new Vector3(200f, 0f, 550f));
+        first.nextScene = second;
+        BossTrigger appear = trigger(first, BossTrigger.TriggerType.FixedBoss1Appear, 0f, 30f, 20f);
+        if (selfSpline)
+        {
+            appear.bossMoveSpeed = 0.1f;
+            appear.bossSelfSpline = obj("BossPath", null).AddComponent<Spline>();
+            appear.bossSelfSpline.nodes = new[] { new Vector3(6f, 4f, 0f), new Vector3(6f, 4f, 500f) };
+        }
+        trigger(first, BossTrigger.TriggerType.Boss1Bullet, 0f, 120f, 30f);
+        trigger(first, BossTrigger.TriggerType.Boss1AttackBig, 3f, 180f, 30f);
+        trigger(first, BossTrigger.TriggerType.Boss1AttackSmall, -3f, 240f, 30f);
+        first.gameObject.SetActive(true);
+        second.gameObject.SetActive(true);
+        return car(first);
+    }
 }

@@ -201,6 +201,7 @@ public class Boss1Bullet : Item
     /// </summary>
     public void fixedRreset(Vector3 startPos, Vector3 targetPos, Boss1 boss)
     {
+        reset();
         fixedMove = true;
         this.targetPos = targetPos;
         this.boss = boss;

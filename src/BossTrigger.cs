@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// When the car comes within activateDis, spawns Boss1 in dynamic or fixed mode. Other trigger
-/// types are recognized but do nothing here.
+/// When the car comes within activateDis, spawns Boss1 in dynamic or fixed mode, or has the fixed
+/// boss attack this trigger's position. Boss1Escape and Boss2Appear do nothing here.
 /// </summary>
 public class BossTrigger : Item
 {
@@ -53,6 +53,14 @@ public class BossTrigger : Item
                         Boss1 tempBoss = Object.Instantiate(Resources.Load<Boss1>("Props/" + Global.BOSS_NAME[0])) as Boss1;
                         tempBoss.reset(true, this);
                         PlayerCar.instance.meetBoss(tempBoss);
+                    }
+                    break;
+                case TriggerType.Boss1Bullet:
+                case TriggerType.Boss1AttackBig:
+                case TriggerType.Boss1AttackSmall:
+                    if (PlayerCar.fightingBoss)
+                    {
+                        PlayerCar.instance.boss.fixedAttack(triggerType == TriggerType.Boss1Bullet ? Boss1.AttackType.Bullet : Boss1.AttackType.Attack, this);
                     }
                     break;
                 default:

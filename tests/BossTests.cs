@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 
 public class BossTests
 {
-    static void stepUntil(Func<bool> done, int maxFrames = 3000)
+    internal static void stepUntil(Func<bool> done, int maxFrames = 3000)
     {
         for (int i = 0; i < maxFrames && !done(); i++)
         {
