@@ -22,7 +22,12 @@ public static class Program
             playFixed(args.Length > 1 && args[1] == "self", Console.WriteLine);
             return 0;
         }
-        Console.WriteLine("usage: dotnet run --project example -- boss | fixed [self]");
+        if (mode == "demo")
+        {
+            playDemo(Console.WriteLine);
+            return 0;
+        }
+        Console.WriteLine("usage: dotnet run --project example -- boss | fixed [self] | demo");
         return 2;
     }
 
@@ -58,6 +63,49 @@ public static class Program
         {
             Engine.Step();
             report.frame();
+        }
+    }
+
+    /// <summary>
+    /// The Demo prototype: five mouse gestures, each followed by a second of driving.
+    /// </summary>
+    public static void playDemo(Action<string> print)
+    {
+        Demo demo = Scenes.demo();
+        Transform body = demo.playerCar.Find("Body");
+        Transform cam = Camera.main.transform;
+        float[] tileZ = demo.scenes.Select(t => t.position.z).ToArray();
+        Action frame = () =>
+        {
+            for (int i = 0; i < tileZ.Length; i++)
+            {
+                if (demo.scenes[i].position.z != tileZ[i])
+                {
+                    tileZ[i] = demo.scenes[i].position.z;
+                    print(string.Format("{0,6:F2}s  {1} jumps ahead to z {2:F1}, camera at z {3:F1}", Time.time, demo.scenes[i].name, tileZ[i], cam.position.z));
+                }
+            }
+        };
+        foreach ((string name, float dx, float dy) in new[] { ("swipe right", 40f, 3f), ("swipe right again", 40f, -3f), ("swipe left", -40f, 2f),
+            ("drag of 5 px right", 5f, 0f), ("swipe up", 3f, 40f) })
+        {
+            swipe(dx, dy, frame);
+            print(string.Format("{0,6:F2}s  after a {1}: body x {2:F2}, car z {3:F1}, camera at z {4:F1}", Time.time, name, body.localPosition.x,
+                demo.playerCar.position.z, cam.position.z));
+        }
+    }
+
+    /// <summary>
+    /// Press, drag by (dx, dy) pixels, release, then a second of frames.
+    /// </summary>
+    public static void swipe(float dx, float dy, Action frame)
+    {
+        for (int i = 0; i < 53; i++)
+        {
+            Input.buttonHeld = i < 2;
+            Input.mousePosition = new Vector3(200f + (i > 0 ? dx : 0f), 200f + (i > 0 ? dy : 0f), 0f);
+            Engine.Step();
+            frame();
         }
     }
 

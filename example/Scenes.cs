@@ -180,4 +180,24 @@ public static class Scenes
         second.gameObject.SetActive(true);
         return car(first);
     }
+
+    /// <summary>
+    /// The Demo prototype: a camera, the car with its Body and four wheels, three road tiles
+    /// roadLen apart, and the Demo object.
+    /// </summary>
+    public static Demo demo()
+    {
+        Engine.Clear();
+        obj("Main Camera", null).AddComponent<Camera>();
+        Transform car = obj("playerCar", null).transform;
+        Transform body = obj("Body", car).transform;
+        GameObject go = obj("Demo", null);
+        go.SetActive(false);
+        Demo demo = go.AddComponent<Demo>();
+        demo.playerCar = car;
+        demo.carWheels = Enumerable.Range(0, 4).Select(i => obj("Wheel" + i, body).transform).ToArray();
+        demo.scenes = Enumerable.Range(0, 3).Select(i => obj("Road" + i, null, 0f, 0f, i * demo.roadLen).transform).ToArray();
+        go.SetActive(true);
+        return demo;
+    }
 }
