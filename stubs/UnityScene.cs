@@ -15,7 +15,7 @@ namespace UnityEngine
 
     public enum WrapMode
     {
-        Default, Once, Loop, PingPong, ClampForever
+        Once, Loop, PingPong
     }
 
     /// <summary>
