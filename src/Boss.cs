@@ -35,12 +35,11 @@ public class Boss : MonoBehaviour
             {
                 return;
             }
-            // attackTime is not reset when canAttack is raised, so after nearAttackOver the next
-            // attack is allowed on the very next step.
             attackTime += Time.fixedDeltaTime;
             if (attackTime > attackInterval)
             {
                 canAttack = true;
+                attackTime = 0f;
             }
         }
         else
