@@ -335,17 +335,17 @@ public class Boss1 : BaseBoss
                     if (targetTrigger.triggerType == BossTrigger.TriggerType.Boss1Bullet)
                     {
                         Boss1Bullet bullet = (Boss1Bullet)getItem("Boss1Bullet");
-                        bullet.fixedRreset(trans.position, targetTrigger.transform.position, this);
+                        bullet.fixedReset(trans.position, targetTrigger.transform.position, this);
                     }
                     else if (targetTrigger.triggerType == BossTrigger.TriggerType.Boss1AttackBig)
                     {
                         Boss1Bullet bullet = (Boss1Bullet)getItem("Boss1BombBig");
-                        bullet.fixedRreset(trans.position, targetTrigger.transform.position, this);
+                        bullet.fixedReset(trans.position, targetTrigger.transform.position, this);
                     }
                     else if (targetTrigger.triggerType == BossTrigger.TriggerType.Boss1AttackSmall)
                     {
                         Boss1Bullet bullet = (Boss1Bullet)getItem("Boss1BombSmall");
-                        bullet.fixedRreset(trans.position, targetTrigger.transform.position, this);
+                        bullet.fixedReset(trans.position, targetTrigger.transform.position, this);
                     }
                 }
                 else

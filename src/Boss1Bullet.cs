@@ -199,7 +199,7 @@ public class Boss1Bullet : Item
     /// Fired in world space toward a fixed point; only bombs are turned to face it, which the arrow
     /// child relies on.
     /// </summary>
-    public void fixedRreset(Vector3 startPos, Vector3 targetPos, Boss1 boss)
+    public void fixedReset(Vector3 startPos, Vector3 targetPos, Boss1 boss)
     {
         reset();
         fixedMove = true;
