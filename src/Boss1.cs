@@ -280,7 +280,7 @@ public class Boss1 : BaseBoss
                 // Scales the trigger speed by the ratio of the 250-unit road to this spline
                 // length, so speed per unit of length stays constant: a 500-unit spline halves the
                 // parameter rate.
-                moveSpeed = trigger.bossMoveSpeed * 250f / curSplineLen;
+                moveSpeed = trigger.bossMoveSpeed * Global.NORMAL_ROAD_LEN / curSplineLen;
             }
         }
         UIGameForm.Instance.UpdateBossHpPer(1f);

@@ -88,7 +88,7 @@ public class Boss1Bullet : Item
     void OnCollisionEnter(Collision colInfo)
     {
         string tempName = colInfo.transform.name;
-        if (tempName.Equals("Player"))
+        if (tempName.Equals(Global.CAR_NAME))
         {
             if (bulletType == BulletType.Bullet)
             {
@@ -135,7 +135,7 @@ public class Boss1Bullet : Item
                 }
             }
         }
-        else if (tempName.Equals("Cycle"))
+        else if (tempName.Equals(Global.CYCLE_FLAG))
         {
             recycleSelf();
         }

@@ -42,7 +42,7 @@ public class BossTrigger : Item
                     // been fought.
                     if (!PlayerCar.fightingBoss && !PlayerCar.bossFighted)
                     {
-                        Boss1 tempBoss = Object.Instantiate(Resources.Load<Boss1>("Props/" + Global.BOSS_NAME[0])) as Boss1;
+                        Boss1 tempBoss = Object.Instantiate(Resources.Load<Boss1>(Global.PROP_PATH + Global.BOSS_NAME[0])) as Boss1;
                         tempBoss.reset(false, this);
                         PlayerCar.instance.meetBoss(tempBoss);
                     }
@@ -50,7 +50,7 @@ public class BossTrigger : Item
                 case TriggerType.FixedBoss1Appear:
                     if (!PlayerCar.fightingBoss && !PlayerCar.bossFighted)
                     {
-                        Boss1 tempBoss = Object.Instantiate(Resources.Load<Boss1>("Props/" + Global.BOSS_NAME[0])) as Boss1;
+                        Boss1 tempBoss = Object.Instantiate(Resources.Load<Boss1>(Global.PROP_PATH + Global.BOSS_NAME[0])) as Boss1;
                         tempBoss.reset(true, this);
                         PlayerCar.instance.meetBoss(tempBoss);
                     }

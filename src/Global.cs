@@ -41,7 +41,7 @@ public class Global
     /// </summary>
     public const string CAR_NAME = "Player";
     /// <summary>
-    /// Marker string for cycling content; only its value is shown here, not where it is matched.
+    /// Name of the collider behind the car that recycles the items it passes.
     /// </summary>
     public const string CYCLE_FLAG = "Cycle";
     /// <summary>
