@@ -239,7 +239,6 @@ public class Demo : MonoBehaviour
                     }
                     else if (newPos.x - curTouchPos.x < 0f)
                     {
-                        tempAngle = CalculateAngle.getAngle(curTouchPos, newPos);
                         if (tempAngle < -45f && tempAngle >= -89f)
                         {
                             curDirect = DirectInput.Up;
