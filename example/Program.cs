@@ -5,7 +5,7 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The start: plays the host's part for a scene (builds it, steps the frames, plays the player)
+/// Plays the host's part for a scene (builds it, steps the frames, plays the player)
 /// and prints what the game's code makes happen, one line an event.
 /// </summary>
 public static class Program
